@@ -4,6 +4,8 @@ using UnityStandardAssets.Vehicles.Car;
 public partial class lastCheckPointScript : MonoBehaviour
 {
 	public GameObject NextChk;
+	public static Vector3 positionVar;
+	public static Quaternion rotationVar;
 
 	GameObject currentCar;
 	SceneManagerG Handler;
