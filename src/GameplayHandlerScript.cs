@@ -19,8 +19,8 @@ public class GameplayHandlerScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		currentVehicle = PlayerPrefs.GetInt ("SelectedBus");
-		// SelectedBus is 1-based; an unset key returns 0 and would index -1.
+		currentVehicle = PlayerPrefs.GetInt ("SelectedBus", 1);
+		// SelectedBus is 1-based; bus 1 drives until one is selected.
 		PlayerVehicle = Vehicles [currentVehicle - 1];
 		PlayerVehicle.SetActive (true);
 		cam.playerCar = PlayerVehicle.GetComponent<RCC_CarControllerV3> ();

@@ -23,6 +23,10 @@ public class GameplayScript : MonoBehaviour
     private void OnEnable()
     {
         int level = PlayerPrefs.GetInt("CurrentLevel", 1);
+        if (level > 10)
+        {
+            level = 1;
+        }
         currentTime = levelTime[level - 1];
         isGameStarted = false;
         isGameComplete = false;

@@ -7,7 +7,7 @@ public class LookAtScript : MonoBehaviour
     public GameplayHandlerScript handler;
     void Start()
     {
-        int currentVeh = PlayerPrefs.GetInt("SelectedBus");
+        int currentVeh = PlayerPrefs.GetInt("SelectedBus", 1);
         Target = handler.Vehicles[currentVeh - 1].transform;
     }
 	// Update is called once per frame

@@ -23,7 +23,7 @@ public class insataniateBallScript1 : MonoBehaviour
 		rbody=ball.GetComponent<Rigidbody>();
 		rbody.AddRelativeForce(Vector3.forward * Force);
 		yield return new WaitForSeconds(WaitTime);
-	
+		Destroy(ball.gameObject);
 		StartCoroutine("BallF");// start again
 	}
 }

@@ -263,15 +263,19 @@ public class GameTests : IDisposable
 	[Fact]
 	public void TestModePlaysItsLevelAndALevelPastTenStartsLevelOne()
 	{
-		PlayerPrefs.SetInt("SelectedBus", 1);
-		PlayerPrefs.SetInt("CurrentLevel", 11);
-		Game.Start("Gameplay");
-		Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
-		Assert.Equal("LEVEL 1", TextOf("LevelText"));
 		Game.testingLevel = 4;
 		Game.Start("Gameplay");
 		Assert.Equal(4, PlayerPrefs.GetInt("CurrentLevel"));
 		Assert.Equal("LEVEL 4", TextOf("LevelText"));
+		// No bus selected yet: bus 1 drives and the camera looks at it.
+		Transform bus = GameObject.Find("Bus1").transform;
+		Assert.Same(bus.GetComponent<RCC_CarControllerV3>(), Find<RCC_Camera>().playerCar);
+		Assert.Same(bus, Find<LookAtScript>().Target);
+		Game.testingLevel = 0;
+		PlayerPrefs.SetInt("CurrentLevel", 11);
+		Game.Start("Gameplay");
+		Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+		Assert.Equal("LEVEL 1", TextOf("LevelText"));
 	}
 
 	[Fact]
@@ -416,7 +420,7 @@ public class GameTests : IDisposable
 		Assert.Equal(Math.Sin(Math.PI / 4), GameObject.Find("Windmill").transform.rotation.z, 2);
 		Do("wait 1");
 		Assert.Equal(1, Engine.objects.Count(ball => ball.name == "Ball(Clone)" && ball.transform.position.x > 0));
-		Assert.Equal(2, Engine.objects.Count(ball => ball.name == "Ball(Clone)" && ball.transform.position.x < 0));
+		Assert.Equal(1, Engine.objects.Count(ball => ball.name == "Ball(Clone)" && ball.transform.position.x < 0));
 		Assert.Equal(3, GameObject.Find("Truck(Clone)").transform.position.x, 1);
 	}
 
