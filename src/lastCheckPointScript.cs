@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityStandardAssets.Vehicles.Car;
 
-public partial class lastCheckPointScript : MonoBehaviour
+public class lastCheckPointScript : MonoBehaviour
 {
 	public GameObject NextChk;
 	public static Vector3 positionVar;
