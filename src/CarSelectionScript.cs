@@ -45,7 +45,7 @@ public class CarSelectionScript : MonoBehaviour {
 
 	public  GameObject MoveTarget;
 	public  GameObject[] Positions;
-	private bool CarMoveForwrad;
+	private bool CarMoveForward;
 	private bool CarMoveBack;
 	// Use this for initialization
 	void Start () 
@@ -64,7 +64,7 @@ public class CarSelectionScript : MonoBehaviour {
 		UpgradeText.text = UpgradeVehiclePrices [0] + string.Empty;
 		// Starts the drive-in animation that Update runs until the bus is within 1 unit of
 		// MoveTarget.
-		CarMoveForwrad = true;
+		CarMoveForward = true;
 	}
 	/// <summary>
 	/// Writes the unlock flag for buses 2..10 directly; adding a bus means adding its key here as
@@ -122,18 +122,18 @@ public class CarSelectionScript : MonoBehaviour {
 		{
 			VideoButton.SetActive (false);
 		}
-		if (CarMoveForwrad)
+		if (CarMoveForward)
 		{
 			// Moves at 40 units per second regardless of frame rate; e.g. at 50 fps each step
 			// covers 0.8 units.
 			Vehicles [currentBus - 1].transform.position = Vector3.MoveTowards ( Vehicles [currentBus - 1].transform.position, MoveTarget.transform.position , Time.deltaTime * 40);
-			float dist2 =Vector3.Distance ( Vehicles [currentBus - 1].transform.position, MoveTarget.transform.position);
-			if (dist2 <= 1)
+			float distance =Vector3.Distance ( Vehicles [currentBus - 1].transform.position, MoveTarget.transform.position);
+			if (distance <= 1)
 			{
 				// Wheel spin is a shared static flag, so it stops once the current bus arrives and
 				// restarts on every switch.
 				WheelRotateScript1.isrotate = false;
-				CarMoveForwrad = false;
+				CarMoveForward = false;
 			}
 		}
 	}
@@ -153,7 +153,7 @@ public class CarSelectionScript : MonoBehaviour {
 				HideAllVehiclesInfo ();
 				VehiclesInfo [0].SetActive (true);
 				Vehicles [0].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 		     else if (currentBus == 3) 
@@ -163,7 +163,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 				VehiclesInfo [1].SetActive (true);
 				Vehicles [1].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 		     else if (currentBus == 4) 
@@ -173,7 +173,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 				VehiclesInfo [2].SetActive (true);
 				Vehicles [2].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 		     else if (currentBus == 5) 
@@ -183,7 +183,7 @@ public class CarSelectionScript : MonoBehaviour {
 				HideAllVehiclesInfo ();
 				VehiclesInfo [3].SetActive (true);
 				Vehicles [3].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 		     else if (currentBus == 6) 
@@ -193,7 +193,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 				VehiclesInfo [4].SetActive (true);
 				Vehicles [4].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 		     else if (currentBus == 7) 
@@ -203,7 +203,7 @@ public class CarSelectionScript : MonoBehaviour {
 				HideAllVehiclesInfo ();
 				VehiclesInfo [5].SetActive (true);
 				Vehicles [5].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 		     else if (currentBus == 8) 
@@ -213,7 +213,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 				VehiclesInfo [6].SetActive (true);
 				Vehicles [6].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 		     else if (currentBus == 9) 
@@ -223,7 +223,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 				VehiclesInfo [7].SetActive (true);
 				Vehicles [7].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 		     else if (currentBus == 10) 
@@ -233,7 +233,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 				VehiclesInfo [8].SetActive (true);
 				Vehicles [8].SetActive (true);
-				CarMoveForwrad = true;
+				CarMoveForward = true;
 				WheelRotateScript1.isrotate = true;
 			} 
 
@@ -285,7 +285,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [1].SetActive (true);
 			Vehicles [1].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 
 		}
@@ -296,7 +296,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [2].SetActive (true);
 			Vehicles [2].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 		} 
 		else if (currentBus == 3) 
@@ -306,7 +306,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [3].SetActive (true);
 			Vehicles [3].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 		} 
 		else if (currentBus == 4) 
@@ -316,7 +316,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [4].SetActive (true);
 			Vehicles [4].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 		} 
 		else if (currentBus == 5) 
@@ -326,7 +326,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [5].SetActive (true);
 			Vehicles [5].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 		} 
 		else if (currentBus == 6) 
@@ -336,7 +336,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [6].SetActive (true);
 			Vehicles [6].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 		} 
 		else if (currentBus == 7) 
@@ -346,7 +346,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [7].SetActive (true);
 			Vehicles [7].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 		} 
 		else if (currentBus == 8) 
@@ -356,7 +356,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [8].SetActive (true);
 			Vehicles [8].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 		} 
 		else if (currentBus == 9) 
@@ -366,7 +366,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideAllVehiclesInfo ();
 			VehiclesInfo [9].SetActive (true);
 			Vehicles [9].SetActive (true);
-			CarMoveForwrad = true;
+			CarMoveForward = true;
 			WheelRotateScript1.isrotate = true;
 		} 
 
@@ -387,7 +387,7 @@ public class CarSelectionScript : MonoBehaviour {
 	/// </summary>
 	void BusStatus(int busNumber)
 	{
-		int vehicleUpgradeasset = PlayerPrefs.GetInt ("Vehicle" + busNumber + "Upgraded");
+		int vehicleUpgraded = PlayerPrefs.GetInt ("Vehicle" + busNumber + "Upgraded");
 
 		if (busNumber != 1)
 		{
@@ -407,7 +407,7 @@ public class CarSelectionScript : MonoBehaviour {
 				HideLockAndResetPriceAfterInApp ();
 				unlockAll.SetActive (false);
 				SelectBtn.SetActive (true);
-				if (vehicleUpgradeasset == 1)
+				if (vehicleUpgraded == 1)
 				{
 					// Uses currentBus rather than busNumber, so this is only correct while callers
 					// pass currentBus, which they all do.
@@ -426,7 +426,7 @@ public class CarSelectionScript : MonoBehaviour {
 			HideLockAndResetPriceAfterInApp ();
 			unlockAll.SetActive (false);
 			SelectBtn.SetActive (true);
-			if (vehicleUpgradeasset == 1)
+			if (vehicleUpgraded == 1)
 			{
 				VehiclesInfo [currentBus - 1].transform.GetChild (0).GetChild (0).GetComponent<Text> ().text = UpgradedSpeed [currentBus - 1] + " Km/h";
 				UpgradeBtn.SetActive (false);

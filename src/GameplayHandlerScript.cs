@@ -25,13 +25,13 @@ public class GameplayHandlerScript : MonoBehaviour {
 		PlayerVehicle.SetActive (true);
 		cam.playerCar = PlayerVehicle.GetComponent<RCC_CarControllerV3> ();
 
-		int sceneNo = PlayerPrefs.GetInt ("CurrentLevel", 1);
+		int currentLevel = PlayerPrefs.GetInt ("CurrentLevel", 1);
 		foreach (GameObject obj in Levels) 
 		{
 			obj.SetActive (false);
 		}
 		// CurrentLevel defaults to 1 and must not exceed Levels.Length.
-		Levels [sceneNo - 1].SetActive (true);
+		Levels [currentLevel - 1].SetActive (true);
 	}
 	
 	public void PauseBtnClicked()
