@@ -41,7 +41,7 @@ public class CompleteFailScript : MonoBehaviour {
 				// Detaching the camera freezes the view at the trigger point.
 				cam.playerCar = null;
 
-				GameObject confetti = Instantiate(Resources.Load("VFX") as GameObject, transform.position, transform.rotation);
+				Instantiate(Resources.Load("VFX") as GameObject, transform.position, transform.rotation);
 
 				StartCoroutine ("completeCall");
 			}

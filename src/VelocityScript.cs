@@ -13,16 +13,10 @@ public class VelocityScript : MonoBehaviour
 
 	IEnumerator Trk()
 	{
-
-		
-		GameObject truck;
-		Rigidbody rbody;
-
-		truck=Instantiate(Truck, transform.position, transform.rotation) as GameObject;
-		rbody=truck.GetComponent<Rigidbody>();
-        rbody.velocity = new Vector3(10, 0, 0);
+		GameObject truck=Instantiate(Truck, transform.position, transform.rotation);
+		truck.GetComponent<Rigidbody>().velocity = new Vector3(10, 0, 0);
 		yield return new WaitForSeconds(WaitTime);
-		Destroy(truck.gameObject);
+		Destroy(truck);
 		StartCoroutine("Trk");// start again
 	}
 }

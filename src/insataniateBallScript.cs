@@ -14,15 +14,10 @@ public class insataniateBallScript : MonoBehaviour
 
 	IEnumerator BallF()
 	{
-
-
-		GameObject ball;
-		Rigidbody rbody;
-		ball=Instantiate(BALL, transform.position, transform.rotation) as GameObject;
-		rbody=ball.GetComponent<Rigidbody>();
-		rbody.AddRelativeForce(0,0,Force);
+		GameObject ball=Instantiate(BALL, transform.position, transform.rotation);
+		ball.GetComponent<Rigidbody>().AddRelativeForce(0,0,Force);
 		yield return new WaitForSeconds(WaitTime);
-		Destroy(ball.gameObject);
+		Destroy(ball);
 		StartCoroutine("BallF");// start again 
 	}
 }

@@ -14,16 +14,10 @@ public class insataniateBallScript1 : MonoBehaviour
 
 	IEnumerator BallF()
 	{
-
-
-		GameObject ball;
-		Rigidbody rbody;
-
-		ball=Instantiate(BALL, transform.position, transform.rotation) as GameObject;
-		rbody=ball.GetComponent<Rigidbody>();
-		rbody.AddRelativeForce(Vector3.forward * Force);
+		GameObject ball=Instantiate(BALL, transform.position, transform.rotation);
+		ball.GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * Force);
 		yield return new WaitForSeconds(WaitTime);
-		Destroy(ball.gameObject);
+		Destroy(ball);
 		StartCoroutine("BallF");// start again
 	}
 }
