@@ -12,7 +12,7 @@ public class LevelSelectionScript : MonoBehaviour {
         Time.timeScale = 1f;
         
         int level = PlayerPrefs.GetInt("totalLevels", 1);
-        for (int x = 0; x < 10; x++)
+        for (int x = 0; x < locks.Length; x++)
         {
             locks[x].SetActive(true);
         }

@@ -14,7 +14,7 @@ public class SceneManagerG : MonoBehaviour {
         BuildMode,
         TestMode
     };
-    public Mode mode = new Mode();
+    public Mode mode = Mode.BuildMode;
     public GameObject activeCar;
 	public GameObject[] Vehicles;
 
