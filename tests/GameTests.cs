@@ -1,6 +1,6 @@
-// One test for each job in the game (../shared/JOBS.md), played through the start's own scenes and
-// commands, then the rules the jobs rest on. The scripts share static state, so the tests run one at a
-// time and each starts from a clean state.
+// One test for each job in the game, played through the start's own scenes and commands, then the
+// rules the jobs rest on. The scripts share static state, so the tests run one at a time and each
+// starts from a clean state.
 using System;
 using System.IO;
 using System.Linq;
